@@ -202,7 +202,7 @@ public class App
 			//Open channels related to ohms measurements to properly disconnect the
 			//Function Generator signal from the 34410A
 			//
-			MUX.Route.Open("3005,3911,3922");
+			MUX.Route.Open("3005,3025,3911,3922");
 			// Closing 3005,3911 again leaves the two-wire path to the DMM in place for the
 			// thermistor reading, and it is opened once that reading is done.
 			MUX.Route.Close("3005,3911");

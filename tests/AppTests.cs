@@ -40,6 +40,8 @@ public class AppTests
 		string temperature = output.Split("Thermistor measurement: ")[1].Split(' ')[0];
 		Assert.Equal(43.02, double.Parse(temperature), 2);
 		Assert.EndsWith(Done, output);
+		// No switch channel is left closed when the sequence ends
+		Assert.Empty(Bench.Closed);
 	}
 
 	[Fact]
